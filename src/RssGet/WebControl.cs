@@ -108,7 +108,7 @@ namespace RssGet
 		{
 			this.browser = browser;
 
-			COM.IServiceProvider sp = ((AxHost)browser).GetOcx() as COM.IServiceProvider;
+			COM.IServiceProvider sp = browser.GetOcx() as COM.IServiceProvider;
 			object isp;
 			sp.QueryService(ref
 				COM.SID_SProfferService, ref COM.IID_IProfferService, out isp);

@@ -37,6 +37,8 @@ namespace RssGet
 		public static int intNewCounter = 0;
 		public static IAsyncResult arer;
 		public delegate void ThreadComp();
+		public delegate void ThreadCall();
+		public delegate void ThreadCaller();
 
 		// SHAutoCompleteフラグ定数
 		public enum SHACF
@@ -774,6 +776,7 @@ namespace RssGet
 			this.chkBlock.Size = new System.Drawing.Size(56, 24);
 			this.chkBlock.TabIndex = 44;
 			this.chkBlock.Text = "Block";
+			this.chkBlock.CheckedChanged += new System.EventHandler(this.chkBlock_CheckedChanged);
 			this.toolTip.SetToolTip(this.chkBlock, "ポップアップ広告抑制");
 			// 
 			// mainMenu1
