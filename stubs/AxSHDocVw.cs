@@ -2,7 +2,8 @@
 // Mono の AxHost は ActiveX を載せられないため、ページを描画しない普通の Windows Forms コントロールです。
 // 移動先のアドレス（ローカルファイルならその本文）か、文書に書き込まれた内容を平文で表示します。
 // GetOcx は OLE 側として、イベントの接続ポイントと、WebControl のセキュリティマネージャを預かる
-// IProfferService を渡します。他のスレッドからの呼び出しは、COM と同じくこのコントロールのスレッドで動きます。
+// IProfferService を渡します。他のスレッドからの呼び出しは、COM と同じくこのコントロールのスレッドで
+// （呼んだスレッドを待たせずに順に）動きます。
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -163,7 +164,7 @@ namespace AxSHDocVw
 
 		private void runOnOwnThread(PageCall call, string strText)
 		{
-			if (this.InvokeRequired) this.Invoke(call, new object[] { strText });
+			if (this.InvokeRequired) this.BeginInvoke(call, new object[] { strText });
 			else call(strText);
 		}
 

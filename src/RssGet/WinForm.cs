@@ -2079,12 +2079,14 @@ namespace RssGet
         }
         private void endInvoke(System.IAsyncResult arr) {
             // AsyncState carries the slot index passed to BeginInvoke, so it is boxed as an int
-            // and parsed back here; the slot is cleared so findThread can reuse it without calling
-            // EndInvoke twice.
+            // and parsed back here. This callback is the only caller of EndInvoke, on the delegate
+            // that started the fetch, and it clears the slot only while the slot still holds it.
             int i = int.Parse(arr.AsyncState.ToString());
-            threadCall[i].EndInvoke(arr);
-            threadCall[i] = null;
-            ar[i] = null;
+            ((ThreadCall)((System.Runtime.Remoting.Messaging.AsyncResult)arr).AsyncDelegate).EndInvoke(arr);
+            if (ar[i] == arr) {
+                threadCall[i] = null;
+                ar[i] = null;
+            }
         }
         private void endSearchAll(System.IAsyncResult ar) {
             threadCaller.EndInvoke(ar);
@@ -2138,10 +2140,8 @@ namespace RssGet
                 }
             }
             // A completed slot that endInvoke has not yet cleared still holds its IAsyncResult;
-            // EndInvoke is called here so the slot can be reused, and any exception from that
-            // fetch surfaces here.
+            // it is cleared here so the slot can be reused, and endInvoke ends that fetch.
             if (ar[threadCounter] != null) {
-                threadCall[threadCounter].EndInvoke(ar[threadCounter]);
                 threadCall[threadCounter] = null;
                 ar[threadCounter] = null;
             }
@@ -2154,7 +2154,7 @@ namespace RssGet
         private void waitThreadComplete() {
             for (int intI = 0; intI < threadCall.Length; intI++) {
                 if ((ar[intI] != null) && !ar[intI].IsCompleted) {
-                    threadCall[intI].EndInvoke(ar[intI]);
+                    ar[intI].AsyncWaitHandle.WaitOne();
                 }
             }
         }
