@@ -57,14 +57,14 @@ namespace RssGet
 			int pointer;
 			try
 			{
+				// プロキシが必要な場合プロキシサーバーを設定（要求の作成より前に）
+				WinForm.appInfo.setProxy();
+
 				//Http接続処理
 				httpWebRequest = (HttpWebRequest)WebRequest.Create(item.XmlUrl);
 
 				httpWebRequest.UserAgent = WinForm.appInfo.UserAgent;
 				httpWebRequest.Timeout = WinForm.appInfo.TimeOut;
-
-				// プロキシが必要な場合プロキシサーバーを設定
-				WinForm.appInfo.setProxy();
 
 				httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
 				if (httpWebResponse.StatusCode == HttpStatusCode.OK)

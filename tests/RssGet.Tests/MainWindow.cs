@@ -105,10 +105,10 @@ namespace RssGet.Tests
 		}
 
 		/// <summary>
-		/// Answers the next modal dialog or message box: answer gets the dialog, then its OK button is
-		/// clicked.
+		/// Answers the next modal dialog or message box: answer gets the dialog, then its OK (or the
+		/// named) button is clicked.
 		/// </summary>
-		public static void Answer(Action<Form> answer)
+		public static void Answer(Action<Form> answer, string strButton = "OK")
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 100;
@@ -121,7 +121,7 @@ namespace RssGet.Tests
 					answer(form);
 					foreach (Control control in form.Controls)
 					{
-						if (control is Button && control.Text == "OK") ((Button)control).PerformClick();
+						if (control is Button && control.Text == strButton) ((Button)control).PerformClick();
 					}
 					return;
 				}
