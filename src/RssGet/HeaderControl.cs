@@ -149,6 +149,8 @@ namespace RssGet
 					headerItem.Title = wkStr[7];
 					headerItem.Subject = wkStr[8];
 					TreeNode node = ((TreeNode)WinForm.entryList[headerItem.Entry]);
+					//削除済みチャンネルのヘッドラインは読み飛ばす
+					if(node == null) continue;
 					TreeViewItem channel = (TreeViewItem)node.Tag;
 					if(this.delHeaderFile(channel, headerItem))
 					{

@@ -98,5 +98,115 @@ namespace RssGet.Tests
 				Assert.Equal("Site7(2)", node.Text);
 			}
 		}
+
+		private static MainWindow openWithFeeds(LocalServer server)
+		{
+			server.Add("/a.xml", FEED, Encoding.UTF8);
+			server.Add("/b.xml", FEED.Replace("127.0.0.1/", "127.0.0.1/b"), Encoding.UTF8);
+			return new MainWindow(string.Format(MainWindow.OPML, server.Url("/a.xml"), server.Url("/b.xml")), null);
+		}
+
+		[Fact]
+		public void FetchingAllSitesStoresAndCountsTheirNewHeadlines()
+		{
+			using (LocalServer server = new LocalServer())
+			using (MainWindow window = openWithFeeds(server))
+			{
+				StatusBar statusBar = window.Get<StatusBar>("statusBar");
+				window.Call("menuAllExporer_Click", null, EventArgs.Empty);
+				Assert.True(window.WaitFor(() => statusBar.Panels[1].Text.EndsWith("件の新着があります。")));
+				Assert.Equal("4件の新着があります。", statusBar.Panels[1].Text);
+				Assert.Equal("Feed1(2)", window.Node("1").Text);
+				Assert.Equal("Feed2(2)", window.Node("2").Text);
+				Assert.Equal(4, File.ReadAllLines(window.Folder.PathOf("header.dat")).Length);
+				Assert.Equal(4, Directory.GetFiles(window.Folder.PathOf("dat")).Length);
+
+				window.Select(window.Node("1"));
+				window.Select(window.Tree.Nodes[0]);
+				Assert.Equal(4, window.List.Items.Count);
+
+				window.Call("menuAllExporer_Click", null, EventArgs.Empty);
+				Assert.True(window.WaitFor(() => statusBar.Panels[1].Text == "新着はありません"));
+				Assert.Equal("Feed1(2)", window.Node("1").Text);
+			}
+		}
+
+		[Fact]
+		public void FetchingTheSelectedChannelRebuildsItsList()
+		{
+			using (LocalServer server = new LocalServer())
+			using (MainWindow window = openWithFeeds(server))
+			{
+				window.Select(window.Node("2"));
+				Assert.Empty(window.List.Items);
+				window.Call("treeView_DoubleClick", null, EventArgs.Empty);
+				Assert.True(window.WaitFor(() => window.List.Items.Count == 2));
+				Assert.Equal("2件の新着があります。", window.Get<StatusBar>("statusBar").Panels[0].Text);
+				Assert.Equal("Feed1", window.Node("1").Text.Substring(0, 5));
+				Assert.Equal(new[] { "/b.xml" }, server.Requests.ConvertAll(r => r.Split(' ')[1]).ToArray());
+			}
+		}
+
+		[Fact]
+		public void HotKeysStepThroughTheNewHeadlinesInBalloons()
+		{
+			using (LocalServer server = new LocalServer())
+			using (MainWindow window = openWithFeeds(server))
+			{
+				window.Select(window.Node("1"));
+				window.Call("treeView_DoubleClick", null, EventArgs.Empty);
+				Assert.True(window.WaitFor(() => window.List.Items.Count == 2));
+				object[] message = { Message.Create(window.Form.Handle, 0x0312, (IntPtr)101, IntPtr.Zero) };
+				window.Call("WndProc", message);
+				HeaderItem first = (HeaderItem)WinForm.newList[0];
+				Assert.Equal(first.Link, window.Form.balloon.Link);
+				Assert.Equal("1", first.Status);
+				message[0] = Message.Create(window.Form.Handle, 0x0312, (IntPtr)103, IntPtr.Zero);
+				window.Call("WndProc", message);
+				Assert.Equal(((HeaderItem)WinForm.newList[1]).Link, window.Form.balloon.Link);
+				message[0] = Message.Create(window.Form.Handle, 0x0312, (IntPtr)103, IntPtr.Zero);
+				window.Call("WndProc", message);
+				Assert.Equal(first.Link, window.Form.balloon.Link);
+
+				window.List.Items[0].Selected = true;
+				message[0] = Message.Create(window.Form.Handle, 0x0312, (IntPtr)106, IntPtr.Zero);
+				window.Call("WndProc", message);
+				Assert.True(window.List.Items[1].Selected);
+				Assert.Equal(((HeaderItem)window.List.Items[1].Tag).Link, window.Form.balloon.Link);
+			}
+		}
+
+		[Fact]
+		public void OldHeadlinesAreDroppedAtStartByAgeAndCount()
+		{
+			using (TestFolder folder = new TestFolder())
+			{
+				string strOld = DateTime.Now.AddDays(-30).ToString("yyyy/MM/dd HH:mm:ss");
+				string strNew = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+				folder.Write("header.dat", "1\t00000001\t1\t0\t\t" + strOld + "\thttp://127.0.0.1/1\t古い既読\t\n"
+					+ "1\t00000002\t0\t0\t\t" + strOld + "\thttp://127.0.0.1/2\t古い未読\t\n"
+					+ "1\t00000003\t1\t0\t\t" + strNew + "\thttp://127.0.0.1/3\t新しい既読\t\n"
+					+ "1\t00000004\t1\t0\t\t" + strNew + "\thttp://127.0.0.1/4\t件数超え\t\n");
+				folder.Write("dat/00000001.dat", "本文");
+				WinForm.appInfo.DelNewsKikan = 10;
+				WinForm.appInfo.DelNewsKensu = 2;
+				WinForm.entryList = new Hashtable();
+				WinForm.headerControl = new HeaderControl();
+				TreeNode node = Channel("RSS", "1");
+				WinForm.headerControl.readHeaderList();
+
+				Assert.Equal("1", WinForm.headerControl.getItem("http://127.0.0.1/1").DeleteFlg);
+				Assert.False(File.Exists(folder.PathOf("dat/00000001.dat")));
+				Assert.Equal("0", WinForm.headerControl.getItem("http://127.0.0.1/2").DeleteFlg);
+				Assert.Equal("0", WinForm.headerControl.getItem("http://127.0.0.1/3").DeleteFlg);
+				Assert.Equal("1", WinForm.headerControl.getItem("http://127.0.0.1/4").DeleteFlg);
+				Assert.Equal("Site1(1)", node.Text);
+
+				WinForm.appInfo.DelNewsMidoku = true;
+				WinForm.headerControl = new HeaderControl();
+				WinForm.headerControl.readHeaderList();
+				Assert.Equal("1", WinForm.headerControl.getItem("http://127.0.0.1/2").DeleteFlg);
+			}
+		}
 	}
 }

@@ -87,6 +87,24 @@ namespace RssGet.Tests
 		}
 
 		[Fact]
+		public void HeadlinesOfADeletedChannelDoNotHideTheOthersAtTheNextStart()
+		{
+			using (MainWindow window = new MainWindow(string.Format(MainWindow.OPML, "http://127.0.0.1:1/a.xml", "http://127.0.0.1:1/b.xml"),
+				MainWindow.Header("2|00000001|0|http://127.0.0.1/1|記事", "1|00000002|0|http://127.0.0.1/2|残る記事")))
+			{
+				window.Tree.SelectedNode = window.Node("2");
+				MainWindow.Answer(delegate { });
+				window.Call("menuItemDelete_Click", null, EventArgs.Empty);
+				window.Call("saveData");
+				((TreeViewItem)window.Node("1").Tag).ReadCount = 0;
+				WinForm.headerControl = new HeaderControl();
+				WinForm.headerControl.readHeaderList();
+				Assert.NotNull(WinForm.headerControl.getItem("http://127.0.0.1/2"));
+				Assert.Equal("Feed1(1)", window.Node("1").Text);
+			}
+		}
+
+		[Fact]
 		public void DraggingANodeMovesItIntoAFolderOrBesideANode()
 		{
 			using (MainWindow window = open())
@@ -101,6 +119,17 @@ namespace RssGet.Tests
 				Assert.Same(window.Node("10"), window.Node("2").Parent);
 				Assert.Equal(2, window.Node("10").Nodes.Count);
 				Assert.Contains("entry=\"2\"", window.Folder.Read("RssGet.opml"));
+
+				window.Folder.Write("RssGet.ini", "[Property]\nEntry=20\n");
+				DataObject link = new DataObject(DataFormats.Text, "http://127.0.0.1/new.xml\\新しいサイト");
+				link.SetData("UniformResourceLocator", "http://127.0.0.1/new.xml");
+				DragEventArgs drag = drop(tree, window.Node("1"), window.Node("1"), 0.1);
+				MainWindow.Answer(delegate { });
+				window.Call("treeView_DragDrop", tree, new DragEventArgs(link, 0, drag.X, drag.Y, DragDropEffects.Link, DragDropEffects.Link));
+				TreeNode created = window.Node("1").PrevNode;
+				Assert.Equal("新しいサイト", created.Text);
+				Assert.Equal("http://127.0.0.1/new.xml", ((TreeViewItem)created.Tag).XmlUrl);
+				Assert.Same(created, WinForm.entryList[((TreeViewItem)created.Tag).Entry]);
 			}
 		}
 
