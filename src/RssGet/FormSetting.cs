@@ -57,7 +57,7 @@ namespace RssGet
 				chkDefaultBrowser = addCheck("内蔵ブラウザでリンク先を開く", info.DefaultBrowser);
 				chkPopUp = addCheck("ポップアップをブロックする", info.PopUp);
 				chkDelNewsMidoku = addCheck("未読のヘッドラインも削除する", info.DelNewsMidoku);
-				numDelNewsKensu = addNumber("チャンネル毎の保存件数（0:無制限）", 0, 100000, info.DelNewsKensu);
+				numDelNewsKensu = addNumber("保存件数（0:無制限）", 0, 100000, info.DelNewsKensu);
 				numDelNewsKikan = addNumber("保存日数（0:無制限）", 0, 36500, info.DelNewsKikan);
 				chkTopMost = addCheck("常に手前に表示する", info.TopMost);
 				intLeft = 370;

@@ -189,7 +189,8 @@ namespace RssGet
 		{
 			get
 			{
-				if(this.strReceiveDate == null) return String.Format(AppInfo.DATE_FORMAT, DateTime.Now);
+				//未設定なら今を受信日として残す
+				if(this.strReceiveDate == null) this.strReceiveDate = String.Format(AppInfo.DATE_FORMAT, DateTime.Now);
 				return strReceiveDate;
 			}
 			set

@@ -49,6 +49,9 @@ namespace RssGet.Tests
 				Assert.Equal("00000001", first.Record);
 				Assert.Equal("本文1", folder.Read("dat/00000001.dat"));
 				Assert.Equal("news", ((HeaderItem)newList[1]).Subject);
+				string strReceived = first.ReceiveDate;
+				System.Threading.Thread.Sleep(1100);
+				Assert.Equal(strReceived, first.ReceiveDate);
 
 				WinForm.headerControl.initNewList();
 				thread.Run();
