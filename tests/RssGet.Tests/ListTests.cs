@@ -10,10 +10,10 @@ namespace RssGet.Tests
 	{
 		private static MainWindow open(string strLink = "http://127.0.0.1/1")
 		{
-			return new MainWindow(string.Format(MainWindow.OPML, "http://127.0.0.1:1/a.xml", "http://127.0.0.1:1/b.xml"), MainWindow.Header(
+			return MainWindow.Open(
 				"1|00000001|0|" + strLink + "|B記事",
 				"1|00000002|1|http://127.0.0.1/2|A記事",
-				"2|00000003|0|http://127.0.0.1/3|C記事"));
+				"2|00000003|0|http://127.0.0.1/3|C記事");
 		}
 
 		[Fact]

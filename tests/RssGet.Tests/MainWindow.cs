@@ -37,6 +37,14 @@ namespace RssGet.Tests
 		}
 
 		/// <summary>
+		/// The window over the standard list (folder 10 holding Feed1 and Feed2) and these headlines.
+		/// </summary>
+		public static MainWindow Open(params string[] lines)
+		{
+			return new MainWindow(string.Format(OPML, "http://127.0.0.1:1/a.xml", "http://127.0.0.1:1/b.xml"), Header(lines));
+		}
+
+		/// <summary>
 		/// header.dat lines "entry|record|status(0 unread)|link|title", received today a second apart.
 		/// </summary>
 		public static string Header(params string[] lines)

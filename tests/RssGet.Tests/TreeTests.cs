@@ -6,16 +6,10 @@ namespace RssGet.Tests
 {
 	public class TreeTests
 	{
-		private static MainWindow open()
-		{
-			return new MainWindow(string.Format(MainWindow.OPML, "http://127.0.0.1:1/a.xml", "http://127.0.0.1:1/b.xml"),
-				MainWindow.Header("2|00000001|0|http://127.0.0.1/1|記事"));
-		}
-
 		[Fact]
 		public void NewChannelExtendedChannelAndFolderAreMadeThroughTheirDialogs()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("2|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				window.Folder.Write("RssGet.ini", "[Property]\nEntry=20\n");
 				window.Tree.SelectedNode = window.Node("10");
@@ -56,7 +50,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void PropertiesChangeTheSelectedItem()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("2|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				window.Tree.SelectedNode = window.Node("2");
 				MainWindow.Answer(delegate(Form dialog) { MainWindow.SetField(dialog, "txtName", "改名"); MainWindow.SetField(dialog, "txtClipStart", "<main>"); });
@@ -75,7 +69,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void DeletingAFolderRemovesAllBelowItAndSavesTheList()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("2|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				window.Tree.SelectedNode = window.Node("10");
 				MainWindow.Answer(delegate { });
@@ -89,8 +83,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void HeadlinesOfADeletedChannelDoNotHideTheOthersAtTheNextStart()
 		{
-			using (MainWindow window = new MainWindow(string.Format(MainWindow.OPML, "http://127.0.0.1:1/a.xml", "http://127.0.0.1:1/b.xml"),
-				MainWindow.Header("2|00000001|0|http://127.0.0.1/1|記事", "1|00000002|0|http://127.0.0.1/2|残る記事")))
+			using (MainWindow window = MainWindow.Open("2|00000001|0|http://127.0.0.1/1|記事", "1|00000002|0|http://127.0.0.1/2|残る記事"))
 			{
 				window.Tree.SelectedNode = window.Node("2");
 				MainWindow.Answer(delegate { });
@@ -107,7 +100,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void DraggingANodeMovesItIntoAFolderOrBesideANode()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("2|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				TreeView tree = window.Tree;
 				TreeNode feed2 = window.Node("2");

@@ -8,12 +8,6 @@ namespace RssGet.Tests
 {
 	public class WindowTests
 	{
-		private static MainWindow open()
-		{
-			return new MainWindow(string.Format(MainWindow.OPML, "http://127.0.0.1:1/a.xml", "http://127.0.0.1:1/b.xml"),
-				MainWindow.Header("1|00000001|0|http://127.0.0.1/1|記事"));
-		}
-
 		[Fact]
 		public void ProgramStartsWithItsMainWindow()
 		{
@@ -48,7 +42,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void SaveWritesTheListTheHeadlinesAndTheSettings()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				File.Delete(window.Folder.PathOf("header.dat"));
 				window.Form.Width = 900;
@@ -63,7 +57,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void SettingsDialogAppliesAtOnceAndIsSaved()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				MainWindow.Answer(delegate(Form dialog)
 				{
@@ -95,7 +89,7 @@ namespace RssGet.Tests
 		public void ProxyChosenInTheDialogCarriesFetchesUntilNoneIsChosen()
 		{
 			using (LocalServer proxy = new LocalServer())
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				proxy.Add("/rss.xml", FetchTests.FEED, System.Text.Encoding.UTF8);
 				string[] hostPort = proxy.Proxy.Split(':');
@@ -145,7 +139,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void SiteListAndBrowserPaneCanBeHiddenAndShown()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				window.Call("menuShowSiteList_Click", null, EventArgs.Empty);
 				Assert.False(window.Get<Panel>("panelTreeView").Visible);
@@ -162,7 +156,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void BrowserPaneGoesToTheTypedAddressAndBack()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				window.Folder.Write("work/one.htm", "ページ一");
 				window.Folder.Write("work/two.htm", "ページ二");
@@ -188,7 +182,7 @@ namespace RssGet.Tests
 		[Fact]
 		public void TrayMenuShowsTheHiddenWindow()
 		{
-			using (MainWindow window = open())
+			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
 			{
 				window.Form.Hide();
 				window.Call("menuItemShow_Click", null, EventArgs.Empty);
