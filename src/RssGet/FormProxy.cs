@@ -54,7 +54,7 @@ namespace RssGet
 		private Button makeButton(string strText, int intX, EventHandler handler)
 		{
 			Button button = new Button();
-			button.Bounds = new System.Drawing.Rectangle(intX, 0, 64, 22);
+			button.Bounds = new System.Drawing.Rectangle(intX, 0, 64, 24);
 			button.Text = strText;
 			button.Click += handler;
 			return button;
