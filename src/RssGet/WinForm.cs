@@ -451,6 +451,7 @@ namespace RssGet
 			unRegistHotKey();
 			showStatus(0,"保存中・・・");
 			saveData();
+			notifyIcon.Visible = false;
 			System.Windows.Forms.Application.Exit();
 		}
 		private void saveData()
