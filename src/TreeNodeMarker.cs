@@ -26,6 +26,7 @@ public class TreeNodeMarker {
             ClearMarker( tv );
             Graphics g = tv.CreateGraphics();
             g.FillRectangle( Brushes.Gray,rect);
+            g.Dispose();
             prevRect = rect;
         }
     }
@@ -40,6 +41,7 @@ public class TreeNodeMarker {
             ClearMarker( tv );
             Graphics g = tv.CreateGraphics(); 
             g.FillRectangle( Brushes.Gray,rect );
+            g.Dispose();
             prevRect = rect;
         }
     }
@@ -63,6 +65,7 @@ public class TreeNodeMarker {
                 0,cur_rect.Top - 1, 2, cur_rect.Height );	// 左
             g.FillRectangle(Brushes.Gray,
                 tv.ClientSize.Width - 2,cur_rect.Top - 1, 2, cur_rect.Height );	// 右
+            g.Dispose();
 
             prevRect = rect;
         }

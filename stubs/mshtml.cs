@@ -11,6 +11,6 @@ namespace mshtml
 	{
 		int x { get; }
 		int y { get; }
-		int keyCode { get; }
+		int button { get; }
 	}
 }

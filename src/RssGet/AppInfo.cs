@@ -866,16 +866,20 @@ namespace RssGet
 			}
 			try
 			{
-				// A stored 1 means Ascending and any other number means Descending. A missing or
+				// A stored 1 means Ascending, 2 Descending and any other number None. A missing or
 				// non-numeric value gives None.
 				int tmint   = int.Parse(setting.getIni("ListView","Sorting"));
 				if( tmint == 1)
 				{
 					sorting = System.Windows.Forms.SortOrder.Ascending;
 				}
-				else
+				else if( tmint == 2)
 				{
 					sorting = System.Windows.Forms.SortOrder.Descending;
+				}
+				else
+				{
+					sorting = System.Windows.Forms.SortOrder.None;
 				}
 			}
 			catch 
@@ -1164,11 +1168,11 @@ namespace RssGet
 			setting.setIni("ListView","Disp",	       intListItemMiKi.ToString());
 			setting.setIni("ListView","SortColumn",	    intSortColumn.ToString());
 
-			// Ascending is written as 1 and every other order as 2.
+			// Ascending is written as 1, Descending as 2 and None as 0.
 			int tmint = 0;
 			if( sorting == System.Windows.Forms.SortOrder.Ascending){
 				tmint = 1;
-			}else{
+			}else if( sorting == System.Windows.Forms.SortOrder.Descending){
 				tmint = 2;
 			}
 			setting.setIni("ListView","Sorting",	    tmint.ToString());

@@ -39,8 +39,14 @@ namespace RssGet
 			// given that same type.
 			XmlSerializer serialize = new XmlSerializer(targetObject.GetType());
 			StreamWriter writer = new StreamWriter(FilePath);
-			serialize.Serialize(writer, targetObject);
-			writer.Close();
+			try
+			{
+				serialize.Serialize(writer, targetObject);
+			}
+			finally
+			{
+				writer.Close();
+			}
 		}
 
 		/// <summary>

@@ -202,10 +202,10 @@ namespace RssGet
 				//C#の仕様を調べていないのでアレですがHWNDとHACCELも同じ
 				//値ですが0x1Cなのでわけがわかりませんすんません。
 				
-				data.uID = 1;
+				data.uID = iconId;
 				// Only the Info flag is set, so Modify changes just the balloon fields. The icon,
-				// tip and callback message of the icon with uID 1 on that window are left as they
-				// were.
+				// tip and callback message of the icon with uID iconId on that window are left as
+				// they were.
 				data.uFlags = BalloonInfo.NotifyFlags.Info;
 				
 				//現在のバルーンを削除

@@ -57,20 +57,27 @@ namespace RssGet
 						if (index > 0)
 						{
 							string line;
-							string link;
-							string title;
+							string link = null;
+							string title = null;
 							//街行単位の生データ文書確保
 							line = data.Substring(0, index + item.LineEnd.Length);
-							//リンク要素検索
-							link = line.Substring(line.IndexOf(item.LinkStart) + item.LinkStart.Length);
-							link = link.Substring(0, link.IndexOf(item.LinkEnd));
-							//記事を検索
-							title = line.Substring(line.IndexOf(item.NewsStart) + item.NewsStart.Length);
-							title = title.Substring(0, title.IndexOf(item.NewsEnd));
+							int intLink = line.IndexOf(item.LinkStart);
+							int intNews = line.IndexOf(item.NewsStart);
+							//リンク要素と記事の両方がある行だけを読む
+							if (intLink >= 0 && line.IndexOf(item.LinkEnd, intLink + item.LinkStart.Length) >= 0
+								&& intNews >= 0 && line.IndexOf(item.NewsEnd, intNews + item.NewsStart.Length) >= 0)
+							{
+								//リンク要素検索
+								link = line.Substring(intLink + item.LinkStart.Length);
+								link = link.Substring(0, link.IndexOf(item.LinkEnd));
+								//記事を検索
+								title = line.Substring(intNews + item.NewsStart.Length);
+								title = title.Substring(0, title.IndexOf(item.NewsEnd));
+							}
 							//行終了要素を取り除く
 							data = data.Substring(item.LineEnd.Length);
 							//RSS出力
-							writeRssDetail(writer, title, link);
+							if (link != null) writeRssDetail(writer, title, link);
 						}
 						//行要素検索
 						index = data.IndexOf(item.LineStart);

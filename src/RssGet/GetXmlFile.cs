@@ -192,7 +192,9 @@ namespace RssGet
 							}
 							break;
 						case XmlNodeType.CDATA:
-							headerItem.CDATA = xmlReader.Value;
+							//記事の中だけ読む（題の CDATA は題）
+							if (headFlg && nodeName.Equals("title")) headerItem.Title = delChar(xmlReader.Value);
+							else if (headFlg) headerItem.CDATA = xmlReader.Value;
 							break;
 						case XmlNodeType.EndElement:
 							if (xmlReader.Name.Equals("item"))

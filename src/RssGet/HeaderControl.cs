@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Drawing;
 using System.Net;
+using Ganss.Xss;
 
 namespace RssGet
 {
@@ -29,6 +30,8 @@ namespace RssGet
 		static private ReaderWriterLock rwl1 = new ReaderWriterLock();
 		static private ReaderWriterLock rwl2 = new ReaderWriterLock();
 		static public StreamWriter writer = null;
+		//記事のスクリプトと実行できるマークアップを取り除く
+		static private HtmlSanitizer sanitizer = new HtmlSanitizer();
 
 		/// <summary>
 		/// コンストラクタ
@@ -138,6 +141,8 @@ namespace RssGet
 				while ((strLine=sr.ReadLine())!=null)
 				{
 					string[] wkStr = strLine.Split('\t');
+					//項目の足りない行は読み飛ばす
+					if(wkStr.Length < 9) continue;
 					headerItem = new HeaderItem();
 					headerItem.Entry = wkStr[0];
 					headerItem.Record = wkStr[1];
@@ -149,8 +154,8 @@ namespace RssGet
 					headerItem.Title = wkStr[7];
 					headerItem.Subject = wkStr[8];
 					TreeNode node = ((TreeNode)WinForm.entryList[headerItem.Entry]);
-					//削除済みチャンネルのヘッドラインは読み飛ばす
-					if(node == null) continue;
+					//削除済みチャンネルのヘッドラインと、読み込み済みのリンクは読み飛ばす
+					if(node == null || headerListChecker.Contains(headerItem.Link)) continue;
 					TreeViewItem channel = (TreeViewItem)node.Tag;
 					if(this.delHeaderFile(channel, headerItem))
 					{
@@ -523,7 +528,7 @@ namespace RssGet
 				{
 					if(writer!=null) writer.Close();
 				}
-				templateBody = templateBody.Replace("<!--body-->"  , sb.ToString());			//BODY
+				templateBody = templateBody.Replace("<!--body-->"  , sanitizer.Sanitize(sb.ToString()));			//BODY
 				showHtml.Append(templateBody);
 			}
 			catch

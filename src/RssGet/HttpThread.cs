@@ -42,8 +42,8 @@ namespace RssGet
 			{
 				node.SelectedImageIndex = AppInfo.DEFAULT_CHANNEL_ICON;
 				node.ImageIndex = AppInfo.DEFAULT_CHANNEL_ICON;
+				this.freeFlg = true;
 			}
-			this.freeFlg = true;
 		}
 		/// <summary>
 		/// 処理中確認メソッド

@@ -117,10 +117,12 @@ namespace RssGet {
 			if (intMode == 0) {
 				// Passing false means no exception if ProxyServer is already absent.
 				infoKey.DeleteValue("ProxyServer",false);	// ProxyServer無しでは直接
+				infoKey.Close();
 				return;
 			}
 			// Any nonzero mode reaches here and writes strProxy unchecked.
 			infoKey.SetValue("ProxyServer",strProxy);	// ProxyServer
+			infoKey.Close();
 		}
 
 	}

@@ -19,14 +19,11 @@ namespace RssGet
 		}
 
 		/// <summary>
-		/// バイト列の設定（末尾の 0 は読み残しの領域なので除く）と文字コードの判定
+		/// バイト列の設定と文字コードの判定
 		/// </summary>
 		public void SetByteArray(ref byte[] aBytData)
 		{
-			int intLength = aBytData.Length;
-			while (intLength > 0 && aBytData[intLength - 1] == 0) intLength--;
-			bytData = new byte[intLength];
-			Array.Copy(aBytData, bytData, intLength);
+			bytData = aBytData;
 			strCodec = getCodec(bytData);
 		}
 

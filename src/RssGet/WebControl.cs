@@ -9,6 +9,7 @@ using System.Windows.Forms.Design;
 using System.Windows.Forms.ComponentModel;
 
 using AxSHDocVw;
+using Ganss.Xss;
 
 
 namespace RssGet
@@ -101,6 +102,8 @@ namespace RssGet
 
 		public static string BASE = "<BASE href='";
 		private static ReaderWriterLock rwl1 = new ReaderWriterLock();
+		//ページのスクリプトと実行できるマークアップを取り除く
+		private static HtmlSanitizer sanitizer = new HtmlSanitizer();
 
 		#endregion
 		
@@ -159,9 +162,10 @@ namespace RssGet
 					{
 						strLastUpdate = strUpdate;
 
-						int BufferSize = 512;
-						byte[] buffer  = new Byte[BufferSize];
-						stream.Read(buffer,0,BufferSize);
+						//全体を読んでから文字コードを判定し、一度に変換する
+						MemoryStream memory = new MemoryStream();
+						stream.CopyTo(memory);
+						byte[] buffer  = memory.ToArray();
 
 						TxtEnc txtEncode = new TxtEnc();
 						txtEncode.SetByteArray(ref buffer);
@@ -223,7 +227,7 @@ namespace RssGet
 						outputStr = outputStr.Substring(0, endPos);
 					}
 				}
-				doc.write(BASE + strUrl + "'>" +outputStr);
+				doc.write(BASE + WebUtility.HtmlEncode(strUrl) + "'>" + sanitizer.Sanitize(outputStr));
 			}
 			catch 
 			{

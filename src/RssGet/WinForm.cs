@@ -45,12 +45,12 @@ namespace RssGet
 		{
 			SHACF_DEFAULT		= 0,	// 現在の設定に基づくデフォルト
 			SHACF_FILESYSTEM	= 1,	// ファイルシステムのパス
-			SHACF_URLALL		= 2,	// URL_FILESYSTEM と URL_HISTORY
+			SHACF_URLALL		= 6,	// URL_HISTORY と URL_MRU
 										//の組み合わせ
-			SHACF_URLHISTORY	= 4,	// インターネット上のURLのみ
-			SHACF_URLMRU		= 8,	// 最近使用したURLのみ
-			SHACF_USETAB		= 16,	// 補完リストの使用を制御する
-			SHACF_FILESYS_ONLY	= 32	// SHACF_FILESYSTEM の代わりに使用する
+			SHACF_URLHISTORY	= 2,	// インターネット上のURLのみ
+			SHACF_URLMRU		= 4,	// 最近使用したURLのみ
+			SHACF_USETAB		= 8,	// 補完リストの使用を制御する
+			SHACF_FILESYS_ONLY	= 16	// SHACF_FILESYSTEM の代わりに使用する
 		}
 
 		/// SHAutoComplete の EntryPoint 用
@@ -58,6 +58,7 @@ namespace RssGet
 		private static extern uint SHAutoComplete( IntPtr hwndEdit, SHACF dwFlags );
 
 		// ホットキー
+		private const int WM_HOTKEY = 0x0312;
 		private const uint HK_ID1 = 101;
 		private const uint HK_ID2 = 102;
 		private const uint HK_ID3 = 103;
@@ -317,13 +318,12 @@ namespace RssGet
 			UnregisterHotKey((uint)this.Handle.ToInt32(), HK_ID6);
 		}
 		/// <summary>
-		/// WParam is checked without checking m.Msg, so any message whose WParam equals 101 to 106
-		/// also runs these actions.
+		/// Only WM_HOTKEY messages run these actions; their WParam is the hot key id 101 to 106.
 		/// </summary>
 		protected override void WndProc(ref Message m)
 		{
 			base.WndProc(ref m);
-			uint id = (uint)m.WParam.ToInt32();
+			uint id = (m.Msg == WM_HOTKEY) ? (uint)m.WParam.ToInt32() : 0;
 			switch (id)
 			{
 				case HK_ID1:
@@ -2081,12 +2081,21 @@ namespace RssGet
         private void endInvoke(System.IAsyncResult arr) {
             // AsyncState carries the slot index passed to BeginInvoke, so it is boxed as an int
             // and parsed back here. This callback is the only caller of EndInvoke, on the delegate
-            // that started the fetch, and it clears the slot only while the slot still holds it.
+            // that started the fetch, and it clears the slot only while the slot still holds it. The
+            // check and the clear hold the same lock as findThread's clear, so a slot that findThread
+            // has handed to the next fetch is never cleared here.
+            // An exception from the fetch (an unreachable page, say) is shown in status panel 0.
             int i = int.Parse(arr.AsyncState.ToString());
-            ((ThreadCall)((System.Runtime.Remoting.Messaging.AsyncResult)arr).AsyncDelegate).EndInvoke(arr);
-            if (ar[i] == arr) {
-                threadCall[i] = null;
-                ar[i] = null;
+            try {
+                ((ThreadCall)((System.Runtime.Remoting.Messaging.AsyncResult)arr).AsyncDelegate).EndInvoke(arr);
+            } catch (System.Exception ex) {
+                showStatus(0, ex.Message);
+            }
+            lock (ar) {
+                if (ar[i] == arr) {
+                    threadCall[i] = null;
+                    ar[i] = null;
+                }
             }
         }
         private void endSearchAll(System.IAsyncResult ar) {
@@ -2142,9 +2151,11 @@ namespace RssGet
             }
             // A completed slot that endInvoke has not yet cleared still holds its IAsyncResult;
             // it is cleared here so the slot can be reused, and endInvoke ends that fetch.
-            if (ar[threadCounter] != null) {
-                threadCall[threadCounter] = null;
-                ar[threadCounter] = null;
+            lock (ar) {
+                if (ar[threadCounter] != null) {
+                    threadCall[threadCounter] = null;
+                    ar[threadCounter] = null;
+                }
             }
         }
         /// <summary>
@@ -2166,7 +2177,7 @@ namespace RssGet
         }
         /// <summary>
         /// Only one list-building thread runs at a time: the previous one is joined before a new
-        /// one starts, so selecting nodes quickly blocks the UI until the earlier build ends.
+        /// one starts. The thread hands the build itself to the UI thread (selectFileExplorer).
         /// </summary>
         private void fileExplorer() {
             if (thread != null) {
@@ -2221,8 +2232,7 @@ namespace RssGet
             } else {
                 chkSearchEnd.Checked = true;
             }
-            // newList can be null here; the check above does not guard this line.
-            if (newList.Count > 0) {
+            if ((newList != null) && (newList.Count > 0)) {
                 selectFileExplorer();
             }
         }
@@ -2240,7 +2250,7 @@ namespace RssGet
                 } catch (System.Exception ex) {
                     showStatus(0, ex.Message);
                 }
-                if (newList.Count > 0) {
+                if (headerControl.getNewList().Count > 0) {
                     selectFileExplorer();
                 }
             } catch {
@@ -2298,10 +2308,14 @@ namespace RssGet
         /// <summary>
         /// Rebuilds the list view and the detail HTML for the selected node: the "new" node, the
         /// search node, one channel, or every channel under a folder. The user's sort column and
-        /// order are put back after the list is filled, and any exception is swallowed so EndUpdate
-        /// always runs.
+        /// order are put back after the list is filled, and any exception is shown in status panel 0;
+        /// EndUpdate always runs. Called from another thread, it hands itself to the UI thread.
         /// </summary>
         private void selectFileExplorer() {
+            if (this.InvokeRequired) {
+                this.BeginInvoke(new ThreadComp(selectFileExplorer));
+                return;
+            }
             TreeNode tn = this.treeView.SelectedNode;
             TreeViewItem tvi = null;
             try {
@@ -2324,7 +2338,8 @@ namespace RssGet
                 showStatus(2, (headerControl.NotReadCount + "/" + headerControl.ListCount));
                 headerControl.writeRecordHtml(appInfo.getTemplateHead());
                 axWebBrowserDetail.Navigate(appInfo.getRootPath() + AppInfo.SHOW_HTML, ref this.flags, ref this.tgtFrameName, ref this.postData, ref this.headers);
-            } catch {
+            } catch (Exception ex) {
+                showStatus(0, ex.Message);
             } finally {
                 this.rssListView.EndUpdate();
             }
@@ -2671,6 +2686,7 @@ namespace RssGet
 
             // マーカーをすべて消す
             if (pos == NodeMarkerPosition.None) {
+                e.Effect = DragDropEffects.None;
                 treeNodeMarker.ClearMarker(tv);
                 return;
             }
@@ -2809,8 +2825,8 @@ namespace RssGet
                     }
                 }
                 // The channel is first added under the target's parent by the dialog, then a clone
-                // is put at the marker position and the first copy removed; on a Self drop neither
-                // Insert branch runs, so the new channel is removed again.
+                // is put at the marker position (into the folder on a Self drop) and the first copy
+                // removed.
                 node = createFromUrlChannel(dnDestiParent, strText, url);
                 if (node == null) {
                     return;
@@ -2820,6 +2836,8 @@ namespace RssGet
                     col.Insert(dnDestination.Index, (TreeNode)node.Clone());
                 } else if (pos == NodeMarkerPosition.Lower) {
                     col.Insert(dnDestination.Index + 1, (TreeNode)node.Clone());
+                } else if (pos == NodeMarkerPosition.Self) {
+                    dnDestination.Nodes.Add((TreeNode)node.Clone());
                 }
                 node.Remove();
             }
@@ -2930,7 +2948,7 @@ namespace RssGet
         /// starts fresh.
         /// </summary>
         public void onmousedown(IHTMLEventObj e) {
-            if (e.keyCode.Equals(Keys.Right)) {
+            if (e.button == 2) {
                 bolMouse = true;
                 bolPreMouseLeft = false;
                 bolPreMouseRight = false;
@@ -3004,13 +3022,15 @@ namespace RssGet
         }
 
         /// <summary>
-        /// Selecting the URL bar's page marks the matching headline read; getItem may return null
-        /// for a page that has no headline.
+        /// Selecting the URL bar's page marks the matching headline read; a page that has no
+        /// headline (getItem returns null) marks nothing.
         /// </summary>
         private void addCmbUrl(string strUrl) {
             this.txtUrl.Text = strUrl;
             HeaderItem hi = headerControl.getItem(this.txtUrl.Text);
-            selHeader(1, hi);
+            if (hi != null) {
+                selHeader(1, hi);
+            }
         }
 
         private void goPage() {

@@ -62,6 +62,17 @@ namespace RssGet.Tests
 				string[] lines = File.ReadAllLines(folder.PathOf("header.dat"));
 				Assert.Equal(2, lines.Length);
 				Assert.StartsWith("1\t00000001\t0\t0\t", lines[0]);
+
+				// CDATA titles and bodies belong to their item, not to the channel.
+				server.Add("/cdata.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?><rss version=\"2.0\"><channel><title>Feed</title><description><![CDATA[チャンネル]]></description>"
+					+ "<item><title><![CDATA[題1]]></title><link>http://127.0.0.1/c1</link><description>本文1</description></item>"
+					+ "<item><title>題2</title><link>http://127.0.0.1/c2</link><description><![CDATA[<b>本文2</b>]]></description></item></channel></rss>", Encoding.UTF8);
+				thread.Node = Channel("RSS", "2");
+				((TreeViewItem)thread.Node.Tag).XmlUrl = server.Url("/cdata.xml");
+				thread.Run();
+				Assert.Equal("題1", ((HeaderItem)WinForm.headerControl.getNewList()[0]).Title);
+				Assert.Equal("本文1", folder.Read("dat/00000003.dat"));
+				Assert.Equal("<b>本文2</b>", folder.Read("dat/00000004.dat"));
 			}
 		}
 
@@ -73,9 +84,13 @@ namespace RssGet.Tests
 			using (TestFolder folder = new TestFolder())
 			using (LocalServer server = new LocalServer())
 			{
-				string strPage = "<html><body><p>メニュー<a href='/x'>無関係</a></p><ul class='news'>"
-					+ "<li><a href='http://127.0.0.1/a'>最初の記事</a></li>"
-					+ "<li><a href='http://127.0.0.1/b'>次の記事</a></li></ul><p>" + new string('-', 600) + "</p></body></html>";
+				// The first headline starts at byte 511, so its first character spans byte 512, and a
+				// line without a link is skipped.
+				string strHead = "<html><body><p>メニュー<a href='/x'>無関係</a></p><!--";
+				string strList = "--><ul class='news'><li><a href='http://127.0.0.1/a'>";
+				while (Encoding.GetEncoding(strCodec).GetByteCount(strHead + strList) < 511) strHead += "x";
+				string strPage = strHead + strList + "最初の記事</a></li><li>広告</li>"
+					+ "<li><a href='http://127.0.0.1/b'>次の記事</a></li></ul></body></html>";
 				server.Add("/page.htm", strPage, Encoding.GetEncoding(strCodec));
 				WinForm.entryList = new Hashtable();
 				WinForm.headerControl = new HeaderControl();
@@ -99,6 +114,10 @@ namespace RssGet.Tests
 				Assert.Equal("最初の記事", ((HeaderItem)newList[0]).Title);
 				Assert.Equal("http://127.0.0.1/b", ((HeaderItem)newList[1]).Link);
 				Assert.Equal("Site7(2)", node.Text);
+
+				item.HtmlUrl = server.Url("/gone.htm");
+				Assert.Throws<System.Net.WebException>(() => thread.Run());
+				Assert.True(thread.isFree());
 			}
 		}
 
@@ -131,6 +150,14 @@ namespace RssGet.Tests
 				window.Call("menuAllExporer_Click", null, EventArgs.Empty);
 				Assert.True(window.WaitFor(() => statusBar.Panels[1].Text == "新着はありません"));
 				Assert.Equal("Feed1(2)", window.Node("1").Text);
+
+				TreeViewItem channel = (TreeViewItem)window.Node("2").Tag;
+				channel.Type = "ESS";
+				channel.HtmlUrl = server.Url("/gone.htm");
+				statusBar.Panels[1].Text = "";
+				window.Call("menuAllExporer_Click", null, EventArgs.Empty);
+				Assert.True(window.WaitFor(() => statusBar.Panels[1].Text == "新着はありません"));
+				Assert.Contains("404", statusBar.Panels[0].Text);
 			}
 		}
 
@@ -164,6 +191,9 @@ namespace RssGet.Tests
 				HeaderItem first = (HeaderItem)WinForm.newList[0];
 				Assert.Equal(first.Link, window.Form.balloon.Link);
 				Assert.Equal("1", first.Status);
+				message[0] = Message.Create(window.Form.Handle, 0x0100, (IntPtr)103, IntPtr.Zero);
+				window.Call("WndProc", message);
+				Assert.Equal(first.Link, window.Form.balloon.Link);
 				message[0] = Message.Create(window.Form.Handle, 0x0312, (IntPtr)103, IntPtr.Zero);
 				window.Call("WndProc", message);
 				Assert.Equal(((HeaderItem)WinForm.newList[1]).Link, window.Form.balloon.Link);
@@ -186,9 +216,11 @@ namespace RssGet.Tests
 			{
 				string strOld = DateTime.Now.AddDays(-30).ToString("yyyy/MM/dd HH:mm:ss");
 				string strNew = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
-				folder.Write("header.dat", "1\t00000001\t1\t0\t\t" + strOld + "\thttp://127.0.0.1/1\t古い既読\t\n"
+				// A short line and a second line with the same link are passed over.
+				folder.Write("header.dat", "1\t00000009\n" + "1\t00000001\t1\t0\t\t" + strOld + "\thttp://127.0.0.1/1\t古い既読\t\n"
 					+ "1\t00000002\t0\t0\t\t" + strOld + "\thttp://127.0.0.1/2\t古い未読\t\n"
 					+ "1\t00000003\t1\t0\t\t" + strNew + "\thttp://127.0.0.1/3\t新しい既読\t\n"
+					+ "1\t00000005\t1\t0\t\t" + strNew + "\thttp://127.0.0.1/3\t重複\t\n"
 					+ "1\t00000004\t1\t0\t\t" + strNew + "\thttp://127.0.0.1/4\t件数超え\t\n");
 				folder.Write("dat/00000001.dat", "本文");
 				WinForm.appInfo.DelNewsKikan = 10;

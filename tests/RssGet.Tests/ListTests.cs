@@ -22,9 +22,11 @@ namespace RssGet.Tests
 			using (MainWindow window = open())
 			{
 				Assert.Equal("Feed1(1)", window.Node("1").Text);
+				window.Folder.Write("dat/00000001.dat", "<b>本文</b><script>alert(1)</script>");
 				window.Select(window.Node("1"));
 				Assert.Equal(2, window.List.Items.Count);
 				Assert.Contains("<a name=\"00000002\">", window.Folder.Read("work/show.htm"));
+				Assert.Contains("<b>本文</b></div>", window.Folder.Read("work/show.htm"));
 				window.Select(window.Node("10"));
 				Assert.Equal(3, window.List.Items.Count);
 
@@ -59,9 +61,9 @@ namespace RssGet.Tests
 		public void OpeningALinkShowsThePageCutBetweenTheChannelMarkers()
 		{
 			using (LocalServer server = new LocalServer())
-			using (MainWindow window = open(server.Url("/page.htm")))
+			using (MainWindow window = open(server.Url("/page.htm?q='a'")))
 			{
-				server.Add("/page.htm", "<html><div>menu</div><div id='main'>記事の本文</div><div>foot</div></html>", System.Text.Encoding.UTF8);
+				server.Add("/page.htm?q='a'", "<html><div>menu</div><div id='main'>記事の本文<script>alert(1)</script></div><div>foot</div></html>", System.Text.Encoding.UTF8);
 				TreeViewItem channel = (TreeViewItem)window.Node("1").Tag;
 				channel.ClipStart = "<div id='main'>";
 				channel.ClipEnd = "<div>foot";
@@ -72,7 +74,14 @@ namespace RssGet.Tests
 				Assert.True(window.WaitFor(() => browser.Text.Contains("記事の本文")));
 				Assert.DoesNotContain("menu", browser.Text);
 				Assert.DoesNotContain("foot", browser.Text);
-				Assert.Equal(server.Url("/page.htm"), window.Get<TextBox>("txtUrl").Text);
+				Assert.DoesNotContain("script", browser.Text);
+				Assert.Contains("<BASE href='" + server.Url("/page.htm?q=&#39;a&#39;") + "'>", browser.Text);
+				Assert.Equal(server.Url("/page.htm?q='a'"), window.Get<TextBox>("txtUrl").Text);
+
+				object o = null;
+				browser.Navigate(server.Url("/other.htm"), ref o, ref o, ref o, ref o);
+				window.Call("axWebBrowser_TitleChange", null, new AxSHDocVw.DWebBrowserEvents2_TitleChangeEvent());
+				Assert.Equal(server.Url("/other.htm"), window.Get<TextBox>("txtUrl").Text);
 			}
 		}
 

@@ -95,6 +95,7 @@ namespace RssGet.Tests
 		{
 			Tree.SelectedNode = node;
 			if (WinForm.thread != null) WinForm.thread.Join();
+			Application.DoEvents();
 		}
 
 		/// <summary>

@@ -123,6 +123,19 @@ namespace RssGet.Tests
 				Assert.Equal("新しいサイト", created.Text);
 				Assert.Equal("http://127.0.0.1/new.xml", ((TreeViewItem)created.Tag).XmlUrl);
 				Assert.Same(created, WinForm.entryList[((TreeViewItem)created.Tag).Entry]);
+
+				window.Tree.SelectedNode = window.Node("10");
+				MainWindow.Answer(delegate(Form dialog) { MainWindow.SetField(dialog, "txtName", "下位"); });
+				window.Call("menuMakeFolder_Click", null, EventArgs.Empty);
+				TreeNode folder = window.Node("10").LastNode;
+				drag = drop(tree, window.Node("1"), folder, 0.5);
+				MainWindow.Answer(delegate { });
+				window.Call("treeView_DragDrop", tree, new DragEventArgs(link, 0, drag.X, drag.Y, DragDropEffects.Link, DragDropEffects.Link));
+				Assert.Equal("新しいサイト", folder.LastNode.Text);
+
+				drag = drop(tree, window.Node("1"), window.Node("10"), 12);
+				window.Call("treeView_DragOver", tree, drag);
+				Assert.Equal(DragDropEffects.None, drag.Effect);
 			}
 		}
 

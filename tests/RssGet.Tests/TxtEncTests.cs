@@ -23,10 +23,9 @@ namespace RssGet.Tests
 		}
 
 		[Fact]
-		public void PlainAsciiWithUnreadBufferEndIsAscii()
+		public void PlainAsciiIsAscii()
 		{
-			byte[] bytes = new byte[512];
-			Encoding.ASCII.GetBytes("<html>news</html>").CopyTo(bytes, 0);
+			byte[] bytes = Encoding.ASCII.GetBytes("<html>news</html>");
 			TxtEnc txtEnc = new TxtEnc();
 			txtEnc.SetByteArray(ref bytes);
 			Assert.Equal("us-ascii", txtEnc.Codec);

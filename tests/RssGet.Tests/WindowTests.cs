@@ -15,6 +15,7 @@ namespace RssGet.Tests
 			{
 				string strBase = AppDomain.CurrentDomain.BaseDirectory;
 				foreach (string strName in new[] { "RssGet.exe", "RssGet.exe.config", "libwinapi.so" }) File.Copy(Path.Combine(strBase, strName), folder.PathOf(strName));
+				foreach (string strPath in Directory.GetFiles(strBase, "*.dll")) File.Copy(strPath, folder.PathOf(Path.GetFileName(strPath)));
 				folder.Write("RssGet.opml", string.Format(MainWindow.OPML, "http://127.0.0.1:1/a.xml", "http://127.0.0.1:1/b.xml"));
 				ProcessStartInfo start = new ProcessStartInfo("mono", "RssGet.exe");
 				start.WorkingDirectory = folder.Root;
