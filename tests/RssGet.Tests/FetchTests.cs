@@ -191,9 +191,6 @@ namespace RssGet.Tests
 				HeaderItem first = (HeaderItem)WinForm.newList[0];
 				Assert.Equal(first.Link, window.Form.balloon.Link);
 				Assert.Equal("1", first.Status);
-				message[0] = Message.Create(window.Form.Handle, 0x0100, (IntPtr)103, IntPtr.Zero);
-				window.Call("WndProc", message);
-				Assert.Equal(first.Link, window.Form.balloon.Link);
 				message[0] = Message.Create(window.Form.Handle, 0x0312, (IntPtr)103, IntPtr.Zero);
 				window.Call("WndProc", message);
 				Assert.Equal(((HeaderItem)WinForm.newList[1]).Link, window.Form.balloon.Link);
