@@ -172,19 +172,6 @@ namespace RssGet
 						string encode = txtEncode.Codec;
 						txtEncode.Codec = encode;
 						builder.Append(txtEncode.Text);
-						
-						Encoding encding = null;
-						try 
-						{
-							encding = Encoding.GetEncoding(encode);
-						}
-						catch 
-						{
-							encding = Encoding.Default;
-						}
-					
-						StreamReader reader = new StreamReader(stream,encding);
-						builder.Append(reader.ReadToEnd());
 					}
 				}
 			}
