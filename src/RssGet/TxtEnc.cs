@@ -36,10 +36,6 @@ namespace RssGet
 			{
 				return strCodec;
 			}
-			set
-			{
-				strCodec = value;
-			}
 		}
 
 		/// <summary>

@@ -129,7 +129,6 @@ namespace RssGet
 			{
 				thread.Abort();
 			}
-			browser = browser;
 			this.strUrl = strUrl;
 			this.strStart = strStart;
 			this.strEnd = strEnd;
@@ -155,7 +154,7 @@ namespace RssGet
 				response = (HttpWebResponse)request.GetResponse();		
 				Stream stream = response.GetResponseStream();		
 
-				if ((int)response.StatusCode == 200) 
+				if (response.StatusCode == HttpStatusCode.OK) 
 				{
 					strUpdate = String.Format(AppInfo.DATE_FORMAT, response.LastModified);
 					if (strLastUpdate == null || !strUpdate.Equals(strLastUpdate))
@@ -169,8 +168,6 @@ namespace RssGet
 
 						TxtEnc txtEncode = new TxtEnc();
 						txtEncode.SetByteArray(ref buffer);
-						string encode = txtEncode.Codec;
-						txtEncode.Codec = encode;
 						builder.Append(txtEncode.Text);
 					}
 				}
