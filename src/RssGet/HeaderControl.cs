@@ -511,13 +511,13 @@ namespace RssGet
 				templateBody = templateBody.Replace("<!--header-->", WebUtility.HtmlEncode(headerItem.Title));		//TITLE
 				templateBody = templateBody.Replace("<!--link-->"  , WebUtility.HtmlEncode(headerItem.Link));		//LINK
 				templateBody = templateBody.Replace("<!--date-->"  , WebUtility.HtmlEncode(headerItem.Date));		//DATE
-				StreamReader writer = null;
+				StreamReader reader = null;
 				string line = null;
 				StringBuilder sb = new StringBuilder();
 				try
 				{
-					writer = new StreamReader(WinForm.appInfo.getRootPath()+AppInfo.DATA_FOLDER+headerItem.Record+".dat");
-					while((line=writer.ReadLine())!=null)
+					reader = new StreamReader(WinForm.appInfo.getRootPath()+AppInfo.DATA_FOLDER+headerItem.Record+".dat");
+					while((line=reader.ReadLine())!=null)
 					{
 						sb.Append(line);
 					}
@@ -526,7 +526,7 @@ namespace RssGet
 				{}
 				finally
 				{
-					if(writer!=null) writer.Close();
+					if(reader!=null) reader.Close();
 				}
 				templateBody = templateBody.Replace("<!--body-->"  , sanitizer.Sanitize(sb.ToString()));			//BODY
 				showHtml.Append(templateBody);
