@@ -210,9 +210,8 @@ namespace RssGet
 				//新規情報を読み込み
 				count += this.setNewEntry(headerItem, item);
 			}
-			catch (Exception ex)
+			catch
 			{
-				string errMsg = ex.Message;
 			}
 			finally
 			{
@@ -227,10 +226,8 @@ namespace RssGet
 		protected int setNewEntry(HeaderItem headerItem, TreeViewItem item)
 		{
 			//----生データの蓄積開始----
-			int headCount = 0;
 			headerItem.Entry = item.Entry;
-			headCount = WinForm.headerControl.writeNewRecord(headerItem);
-			return headCount;
+			return WinForm.headerControl.writeNewRecord(headerItem);
 		}
 
 		/// <summary>

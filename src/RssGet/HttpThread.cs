@@ -31,7 +31,7 @@ namespace RssGet
 				else					gxf = new GetXmlFile();
 				node.SelectedImageIndex = AppInfo.SEARCH_CHANNEL_ICON;
 				node.ImageIndex = AppInfo.SEARCH_CHANNEL_ICON;
-				gxf.setItem((TreeViewItem)this.node.Tag);
+				gxf.setItem(item);
 				gxf.getRss();
 				result = gxf.readRssFile();
 				item.ReadCount += result;
