@@ -2891,7 +2891,7 @@ namespace RssGet
         private void document_OnMouseMove(IHTMLEventObj e) {
             if(!bolMouse){return;}
             bool mouseWest = false;
-            bool mouseEat = false;
+            bool mouseEast = false;
             bool mouseSouth = false;
             bool mouseNorth = false;
 
@@ -2902,7 +2902,7 @@ namespace RssGet
                 mouseWest = true;
             }
             if (preX < e.x) {
-                mouseEat = true;
+                mouseEast = true;
             }
             if (preY > e.y) {
                 mouseNorth = true;
@@ -2920,7 +2920,7 @@ namespace RssGet
                     bolPreMouseRight = false;
                     bolPreMouseDown = false;
                     bolPreMouseUp = false;
-                } else if (mouseEat && !bolPreMouseRight) {
+                } else if (mouseEast && !bolPreMouseRight) {
                     bolPreMouseLeft = false;
                     bolPreMouseRight = true;
                     bolPreMouseDown = false;
