@@ -435,10 +435,7 @@ namespace RssGet
 		#endregion
 		private void WinForm_Resize(object sender, System.EventArgs e)
 		{
-			FormWindowState fws;
-			fws = this.WindowState;
-			
-			if(fws == FormWindowState.Minimized)
+			if(this.WindowState == FormWindowState.Minimized)
 			{
 				//最小化
 				Hide();
@@ -1537,8 +1534,7 @@ namespace RssGet
 					if (appInfo.ShowListBrowser) {
 						showBrowser(hi.Link, tvi.ClipStart, tvi.ClipEnd);
 					}
-				} catch (System.Exception ex) {
-					string strMassage = ex.Message;
+				} catch {
 				}
 			}
 		}
@@ -2079,13 +2075,13 @@ namespace RssGet
             waitThreadComplete();
         }
         private void endInvoke(System.IAsyncResult arr) {
-            // AsyncState carries the slot index passed to BeginInvoke, so it is boxed as an int
-            // and parsed back here. This callback is the only caller of EndInvoke, on the delegate
-            // that started the fetch, and it clears the slot only while the slot still holds it. The
-            // check and the clear hold the same lock as findThread's clear, so a slot that findThread
-            // has handed to the next fetch is never cleared here.
+            // AsyncState carries the slot index passed to BeginInvoke, boxed as an int. This
+            // callback is the only caller of EndInvoke, on the delegate that started the fetch, and
+            // it clears the slot only while the slot still holds it. The check and the clear hold
+            // the same lock as findThread's clear, so a slot that findThread has handed to the next
+            // fetch is never cleared here.
             // An exception from the fetch (an unreachable page, say) is shown in status panel 0.
-            int i = int.Parse(arr.AsyncState.ToString());
+            int i = (int)arr.AsyncState;
             try {
                 ((ThreadCall)((System.Runtime.Remoting.Messaging.AsyncResult)arr).AsyncDelegate).EndInvoke(arr);
             } catch (System.Exception ex) {
@@ -2274,11 +2270,8 @@ namespace RssGet
         /// channels in nested folders.
         /// </summary>
         private void siteExplorerSub(TreeNodeCollection nodes) {
-            TreeNode tn = null;
-            TreeViewItem tvi = null;
-            foreach (TreeNode tni in nodes) {
-                tn = tni;
-                tvi = (TreeViewItem)tn.Tag;
+            foreach (TreeNode tn in nodes) {
+                TreeViewItem tvi = (TreeViewItem)tn.Tag;
                 if (tvi.IsChannel() || tvi.IsExtChannel()) {
                     threadSite(tn, tvi);
                 }
@@ -2347,12 +2340,9 @@ namespace RssGet
             bolSelExplorer = false;
         }
         private void selectFileExplorerSub(TreeNodeCollection nodes) {
-            TreeNode tn = null;
-            TreeViewItem tvi = null;
             try {
-                foreach (TreeNode tni in nodes) {
-                    tn = tni;
-                    tvi = (TreeViewItem)tn.Tag;
+                foreach (TreeNode tn in nodes) {
+                    TreeViewItem tvi = (TreeViewItem)tn.Tag;
                     if (tvi.IsChannel() || tvi.IsExtChannel()) {
                         searchRss(tvi);
                     }
@@ -2372,8 +2362,7 @@ namespace RssGet
             headerControl.writeRecordHtml(appInfo.getTemplateHead());
         }
         private void searchRss(TreeViewItem item) {
-            HeaderItem hi = null;
-            hi = new HeaderItem();
+            HeaderItem hi = new HeaderItem();
             hi.Entry = item.Entry;
             hi.EntryName = item.Text;
             hi.ListItemMiKi = appInfo.ListItemMiKi;
