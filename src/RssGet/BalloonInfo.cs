@@ -166,9 +166,6 @@ namespace RssGet
 		public void ShowBalloon(UInt32 iconId, string title, string text, UInt32 timeout)
 		{
 
-			//shift-jisにわけwww
-			Encoding ascii = Encoding.GetEncoding("Shift_JIS");
-
 
 			//分解しているので、さっきのFormのショベルが見つかる
 

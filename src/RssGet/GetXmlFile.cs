@@ -51,8 +51,6 @@ namespace RssGet
 			HttpWebRequest httpWebRequest = null;
 			HttpWebResponse httpWebResponse = null;
 			Stream stream = null;
-			StreamWriter writer = null;
-			StreamReader reader = null;
 			FileStream fs = null;
 			int pointer;
 			try
@@ -94,8 +92,6 @@ namespace RssGet
 			}
 			finally
 			{
-				if (reader != null) reader.Close();
-				if (writer != null) writer.Close();
 				if (httpWebResponse != null) httpWebResponse.Close();
 				if (stream != null) stream.Close();
 				if (fs != null) fs.Close();
