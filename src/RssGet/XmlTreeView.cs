@@ -41,6 +41,7 @@ namespace RssGet
 			treeView.BeginUpdate();
 			try
 			{
+				treeView.SelectedNode = null;
 				treeView.Nodes.Clear();
 				addSpecialNode("新着", "NEW");
 				addSpecialNode("検索", "SEA");

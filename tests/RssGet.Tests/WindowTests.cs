@@ -138,6 +138,31 @@ namespace RssGet.Tests
 		}
 
 		[Fact]
+		public void OpmlImportWithANodeSelectedReplacesTheListAndSaysSo()
+		{
+			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
+			{
+				window.Folder.Write("other.opml", "<opml version=\"1.1\"><body><outline text=\"Tech\">"
+					+ "<outline text=\"A\" type=\"rss\" xmlUrl=\"http://127.0.0.1:1/c.xml\" /></outline></body></opml>");
+				window.Select(window.Tree.Nodes[0]);
+				window.Get<OpenFileDialog>("openFileDialog").InitialDirectory = window.Folder.Root;
+				MainWindow.Answer(delegate(Form dialog)
+				{
+					foreach (Control control in dialog.Controls)
+					{
+						if (control is ComboBox && control.Text == "") control.Text = window.Folder.PathOf("other.opml");
+					}
+				}, "Open");
+				window.Call("menuOpmlImport_Click", null, EventArgs.Empty);
+				if (WinForm.thread != null) WinForm.thread.Join();
+				Application.DoEvents();
+				Assert.Equal("インポートが完了しました。", window.Get<StatusBar>("statusBar").Panels[0].Text);
+				Assert.Equal("Tech", window.Tree.Nodes[2].Text);
+				Assert.Equal("http://127.0.0.1:1/c.xml", ((TreeViewItem)window.Tree.Nodes[2].Nodes[0].Tag).XmlUrl);
+			}
+		}
+
+		[Fact]
 		public void SiteListAndBrowserPaneCanBeHiddenAndShown()
 		{
 			using (MainWindow window = MainWindow.Open("1|00000001|0|http://127.0.0.1/1|記事"))
