@@ -94,6 +94,14 @@ namespace RssGet.Tests
 		public void Select(TreeNode node)
 		{
 			Tree.SelectedNode = node;
+			WaitForList();
+		}
+
+		/// <summary>
+		/// Waits for the list-building thread and runs the build it hands to the UI thread.
+		/// </summary>
+		public void WaitForList()
+		{
 			if (WinForm.thread != null) WinForm.thread.Join();
 			Application.DoEvents();
 		}

@@ -154,8 +154,7 @@ namespace RssGet.Tests
 					}
 				}, "Open");
 				window.Call("menuOpmlImport_Click", null, EventArgs.Empty);
-				if (WinForm.thread != null) WinForm.thread.Join();
-				Application.DoEvents();
+				window.WaitForList();
 				Assert.Equal("インポートが完了しました。", window.Get<StatusBar>("statusBar").Panels[0].Text);
 				Assert.Equal("Tech", window.Tree.Nodes[2].Text);
 				Assert.Equal("http://127.0.0.1:1/c.xml", ((TreeViewItem)window.Tree.Nodes[2].Nodes[0].Tag).XmlUrl);
